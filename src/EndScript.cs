@@ -35,6 +35,7 @@ public class EndScript : MonoBehaviour
             // FadeInPanel activates the panel before its first yield, so this branch runs only
             // once.
             cursorManager.UnlockCursor();
+            questManager.EndGame();
             StartCoroutine(FadeInPanel()); // Запуск постепенного появления панели
         }
     }

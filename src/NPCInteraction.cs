@@ -72,8 +72,7 @@ public class NPCInteraction : MonoBehaviour
             ConversationManager.Instance.PressSelectedOption();
 
         // Every frame without an active conversation this ends the dialogue again, re-enabling the
-        // main camera and unblocking movement; it also clears isPlayerInTrigger, so the F key
-        // needs another OnTriggerStay first.
+        // main camera and unblocking movement.
         if (!ConversationManager.Instance.IsConversationActive)
         {
             EndDialogue();
@@ -116,8 +115,6 @@ public class NPCInteraction : MonoBehaviour
     {
 
         isDialogueActive = false;
-        // Forces the player to be re-detected by OnTriggerStay before another interaction.
-        isPlayerInTrigger = false;
 
         ConversationManager.Instance.AudioPlayer.Stop();
 

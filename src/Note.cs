@@ -46,7 +46,7 @@ public class Note : MonoBehaviour
     private void OnTriggerExit(Collider other)
     {
         /* When the player leaves the trigger */
-        if (other.CompareTag("Player") && !questManager.questFirstCompleted)
+        if (other.CompareTag("Player"))
         {
             isOnTrigger = false;
             if (!questManager.questFirstCompleted)

@@ -161,11 +161,11 @@ public class StartConversation : MonoBehaviour
         playerManager.BlockMovement(true);
         cameraManager.LockCamera();
         animatorManager.SetIdleAnimation();
+        ConversationManager.Instance.StartConversation(startConversation);
         if (!ConversationManager.Instance.IsConversationActive)
         {
             EndDialogue();
         }
-        ConversationManager.Instance.StartConversation(startConversation);
     }
 
     public void EndDialogue()
