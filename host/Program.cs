@@ -80,7 +80,9 @@ public static class Program
         var component = parts.Length == 2 ? Scenes.Component(parts[0]) : null;
         var method = component?.GetType().GetMethod(parts[1], Type.EmptyTypes);
         if (method == null || !method.IsPublic) return false;
-        method.Invoke(component, null);
+        // A failing button logs its exception, as Unity's event system does.
+        try { method.Invoke(component, null); }
+        catch (System.Reflection.TargetInvocationException e) { Debug.LogError(e.InnerException); }
         return true;
     }
 
