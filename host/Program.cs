@@ -102,7 +102,7 @@ public static class Program
     {
         var text = new StringBuilder();
         text.AppendLine($"scene {Scenes.Current}, time scale {Time.timeScale}, cursor {(Cursor.visible ? "shown" : "hidden")} {Cursor.lockState}");
-        var live = Scenes.Objects.Where(o => o != null && Active(o)).ToList();
+        var live = Scenes.Objects.Where(o => o != null && o.activeInHierarchy).ToList();
         var shown = live.Where(o => Scenes.Screen.Contains(o)
             && (o.GetComponent<Image>() is not Image image || image.enabled)).Select(Describe);
         text.AppendLine("shown: " + string.Join(", ", shown));
@@ -121,9 +121,6 @@ public static class Program
                 p => Scenes.Mixer.GetFloat(p, out float db) ? $"{p} {db:0.0} dB" : p + " unset")));
         return text.ToString();
     }
-
-    private static bool Active(GameObject obj) =>
-        obj.activeSelf && (obj.transform.parent == null || Active(obj.transform.parent.gameObject));
 
     private static string Describe(GameObject obj)
     {

@@ -63,7 +63,7 @@ namespace UnityEngine
             transform = AddComponent<Transform>();
         }
 
-        internal bool activeInHierarchy =>
+        public bool activeInHierarchy =>
             activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value) => activeSelf = value;
