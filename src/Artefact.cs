@@ -83,6 +83,11 @@ public class Artefact : MonoBehaviour
                 {
                     ConversationManager.Instance.PressSelectedOption();
                 }
+                /* The dialogue has ended: release the locks */
+                if (!ConversationManager.Instance.IsConversationActive)
+                {
+                    EndDialogue();
+                }
             }
         }
     }

@@ -42,7 +42,9 @@ public class PlayerLocoMotion : MonoBehaviour
     public void HandleAllMovement()
     {
         HandleMovement();
-        HandleRotation();
+        // While movement is blocked the stored input is stale, so the player does not turn either.
+        if (!GetComponent<PlayerManager>().isMovementBlocked)
+            HandleRotation();
     }
 
     private void CheckGroundStatus()
@@ -62,10 +64,9 @@ public class PlayerLocoMotion : MonoBehaviour
         {
             moveDirection = cameraObject.forward * inputManager.verticalInput;
             moveDirection += cameraObject.right * inputManager.horizontalInput;
-            // Normalizing before zeroing y means a tilted camera shortens the flat vector: looking
-            // down steeply gives less than full speed.
-            moveDirection.Normalize();
+            // y is zeroed before normalizing, so a tilted camera does not shorten the flat vector.
             moveDirection.y = 0f;
+            moveDirection.Normalize();
 
             if (isSprinting)
             {

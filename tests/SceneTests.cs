@@ -98,7 +98,9 @@ public class SceneTests : Game
         Assert.Contains("MarkerQuest", Shown());
         Assert.Null(Find("StoneModel"));
         Assert.Equal("Ты отыскал артефакт! Возвращайся к Хальдрику как можно скорее.", QuestText);
-        Play("press Return", "press Return", "go Haldrik", "press F", "press Return", "press Return", "wait 47");
+        Play("press Return", "press Return");
+        Assert.False(Get<Artefact>().isArtefactActive); // the stone's talk released its own locks
+        Play("go Haldrik", "press F", "press Return", "press Return", "wait 47");
         Assert.True(Get<QuestManager>().questForthCompleted);
         Assert.DoesNotContain("MarkerQuest", Shown());
         Assert.True(Cursor.visible);
