@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class CursorManager : MonoBehaviour
 {
 
-    private bool isCursorVisible = true; // Отслеживание состояния курсора
+    private bool isCursorLocked = true; // Отслеживание состояния курсора
 
     /// <summary>
     /// The cursor is hidden from the first frame; EndScript shows it again for the end panel.
@@ -20,7 +20,7 @@ public class CursorManager : MonoBehaviour
     public void LockCursor()
     {
         Cursor.visible = false;
-        isCursorVisible = true;
+        isCursorLocked = true;
     }
 
     /// <summary>
@@ -29,6 +29,6 @@ public class CursorManager : MonoBehaviour
     public void UnlockCursor()
     {
         Cursor.visible = true;
-        isCursorVisible = false;
+        isCursorLocked = false;
     }
 }
